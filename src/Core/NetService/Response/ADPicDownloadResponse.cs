@@ -1,0 +1,17 @@
+using System;
+
+namespace Tencent.Win8.QQMusicHD.Core.NetService.Responses
+{
+    public class ADPicDownloadResponse : Response
+    {
+        public Byte[] ByteData;
+        
+        public override void HandleResponse(object stream)
+        {
+            if (stream != null)
+            {
+                this.ByteData = (byte[])stream;
+            }
+        }
+    }
+}
