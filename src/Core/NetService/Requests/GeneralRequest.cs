@@ -15,6 +15,7 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService.Requests
             base(uid, qqNum, sessionId)
         {
             this.Msg = msg;
+            this.CmdId = msg.CmdId;
         }
 
         public override String GetData()

@@ -103,7 +103,7 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService.Responses
                             }
                             if (itemInfo.Href3 != null)
                             {
-                                netPageItem.WifiDownLoadUrl = itemInfo.Href3;
+                                netPageItem.WifiMusicUrl = itemInfo.Href3;
                                 netPageItem.WifiDownLoadUrl = itemInfo.Href3;
                             }
                             if (itemInfo.Href4 != null)
@@ -133,7 +133,7 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService.Responses
                         {
                             if (itemInfo.Href3 != null)
                             {
-                                netPageItem.WifiDownLoadUrl = itemInfo.Href3;
+                                netPageItem.WifiMusicUrl = itemInfo.Href3;
                                 netPageItem.WifiDownLoadUrl = itemInfo.Href3;
                             }
                             if (itemInfo.Href2 != null)
@@ -194,7 +194,7 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService.Responses
                 }
                 else
                 {
-                    Result = QQMusicHD.Core.NetService.Responses.Response.R_NO_DATA;
+                    Result = Response.R_NO_DATA;
                 }
             }
         }

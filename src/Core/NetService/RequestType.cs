@@ -1,0 +1,10 @@
+namespace Tencent.Win8.QQMusicHD.Core.NetService
+{
+    /// <summary>
+    /// 请求方式
+    /// </summary>
+    public enum RequestType
+    {
+        EPost
+    }
+}
