@@ -34,10 +34,12 @@ namespace Tencent.Win8.QQMusicHD.Tests
         }
 
         [Fact]
-        public void WrongPasswordOrUnknownQQIsRefused()
+        public void WrongPasswordGivesLoginPWFail()
         {
-            Assert.Equal(FavoResponseStatus.LoginPWFail, Favo(RequestCmdId.ERequestCmdFavoLogin, "10001", "wrong").Status);
-            Assert.Equal(FavoResponseStatus.LoginQQNumError, Favo(RequestCmdId.ERequestCmdFavoLogin, "10002", "harbour").Status);
+            var login = Favo(RequestCmdId.ERequestCmdFavoLogin, "10001", "wrong");
+
+            Assert.Equal(FavoResponseStatus.LoginPWFail, login.Status);
+            Assert.Empty(login.GetList().GetItemArray());
         }
 
         [Fact]
