@@ -1,6 +1,6 @@
 // A caller of the library: opens a session, searches for the keyword given on the command line,
-// prints the songs found and the first song's lyric. The service is reached through the HTTP proxy
-// setting, e.g. http_proxy=http://127.0.0.1:5080 for the stand-in in stubs/MusicService.
+// prints the songs found and the first song's lyric. The service is reached through the proxy
+// setting, e.g. https_proxy=http://127.0.0.1:5080 for the stand-in in stubs/MusicService (see README).
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,20 +1,28 @@
 // Stand-in for the music service that the library posts to (PublicConfig.hostService,
-// http://service.example/playerSvr/xp), which cannot be had here. It listens on 127.0.0.1 only and
-// answers proxy-form requests, so a caller reaches it through the HTTP proxy setting. Every answer
+// https://service.example/playerSvr/xp), which cannot be had here. It listens on 127.0.0.1 only and
+// acts as the caller's proxy: a CONNECT is tunnelled to its HTTPS endpoint, whose certificate for the
+// service's host it makes at start, and any other request is answered in proxy form. Every answer
 // is computed from the request and catalog.json. Sign-in (favourites, cid 113) is a plain stand-in
 // with the one account of catalog.json, and pictures (album, singer, ad) are a blank placeholder.
 using System;
+using System.Buffers;
 using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.IO.Pipelines;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Linq;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Connections;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Hosting;
@@ -41,6 +49,9 @@ namespace Tencent.Win8.QQMusicHD.Stubs
         private static readonly byte[] KPlaceholder = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg==");
 
+        // the HTTPS endpoint's certificate, for the host of PublicConfig.hostService
+        public static readonly X509Certificate2 Certificate = MakeCertificate(new Uri(PublicConfig.hostService).Host);
+
         private readonly Catalog catalog;
         // a8crt issued at log-in -> QQ number
         private readonly ConcurrentDictionary<string, string> tokens = new ConcurrentDictionary<string, string>();
@@ -54,7 +65,9 @@ namespace Tencent.Win8.QQMusicHD.Stubs
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : KDefaultPort;
             WebApplication app = Start(port);
-            Console.WriteLine("music service stand-in listening on " + app.Urls.First());
+            string pem = Path.Combine(AppContext.BaseDirectory, "service.example.pem");
+            File.WriteAllText(pem, Certificate.ExportCertificatePem());
+            Console.WriteLine("music service stand-in listening on " + app.Urls.First() + ", certificate in " + pem);
             app.WaitForShutdown();
         }
 
@@ -64,7 +77,12 @@ namespace Tencent.Win8.QQMusicHD.Stubs
         public static WebApplication Start(int port)
         {
             var builder = WebApplication.CreateSlimBuilder();
-            builder.WebHost.UseUrls("http://127.0.0.1:" + port);
+            int httpsPort = 0;
+            builder.WebHost.ConfigureKestrel(kestrel =>
+            {
+                kestrel.Listen(IPAddress.Loopback, port, listen => listen.Use(next => connection => Connect(connection, next, httpsPort)));
+                kestrel.Listen(IPAddress.Loopback, 0, listen => listen.UseHttps(Certificate));
+            });
             builder.Logging.ClearProviders();
             WebApplication app = builder.Build();
             var service = new MusicService(Catalog.Load());
@@ -77,7 +95,47 @@ namespace Tencent.Win8.QQMusicHD.Stubs
             app.MapGet("/{kind}/{name}.png", (string kind, string name) =>
                 service.HasPicture(kind, name) ? Results.Bytes(KPlaceholder, "image/png") : Results.NotFound());
             app.Start();
+            httpsPort = new Uri(app.Urls.Last()).Port;
             return app;
+        }
+
+        /// <summary>
+        /// Answers a CONNECT and tunnels the connection to the HTTPS endpoint; hands any other request on.
+        /// </summary>
+        private static async Task Connect(ConnectionContext connection, ConnectionDelegate next, int httpsPort)
+        {
+            PipeReader input = connection.Transport.Input;
+            ReadResult read = await input.ReadAsync();
+            string head = Encoding.ASCII.GetString(read.Buffer.ToArray());
+            while (!read.IsCompleted && !head.Contains("\r\n\r\n"))
+            {
+                input.AdvanceTo(read.Buffer.Start, read.Buffer.End);
+                read = await input.ReadAsync();
+                head = Encoding.ASCII.GetString(read.Buffer.ToArray());
+            }
+            if (!head.StartsWith("CONNECT "))
+            {
+                input.AdvanceTo(read.Buffer.Start);
+                await next(connection);
+                return;
+            }
+            input.AdvanceTo(read.Buffer.End);
+            using (var tunnel = new TcpClient())
+            {
+                await tunnel.ConnectAsync(IPAddress.Loopback, httpsPort);
+                await connection.Transport.Output.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
+                NetworkStream stream = tunnel.GetStream();
+                await Task.WhenAny(input.CopyToAsync(stream), stream.CopyToAsync(connection.Transport.Output));
+            }
+        }
+
+        private static X509Certificate2 MakeCertificate(string host)
+        {
+            var request = new CertificateRequest("CN=" + host, RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var names = new SubjectAlternativeNameBuilder();
+            names.AddDnsName(host);
+            request.CertificateExtensions.Add(names.Build());
+            return request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
         }
 
         /// <summary>

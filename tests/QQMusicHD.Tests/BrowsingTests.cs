@@ -36,6 +36,11 @@ namespace Tencent.Win8.QQMusicHD.Tests
             Assert.Equal("music.example", first.MusicDownloadIp);
             Assert.Equal(0, first.UpdateType);
             Assert.Equal("", first.UpdateText);
+
+            // no update: the reply leaves the update fields out
+            var noUpdate = new SessionResponse();
+            noUpdate.HandleResponse("<root><body><session><uid>u1</uid><sid>s1</sid></session></body></root>");
+            Assert.Equal(new[] { "u1", "s1", null }, new[] { noUpdate.UserId, noUpdate.SessionNo, noUpdate.UpdateUrl });
         }
 
         [Fact]

@@ -39,7 +39,11 @@ namespace Tencent.Win8.QQMusicHD.Tests
             var missingPicture = Outcome.Run(o => NetServiceProvider.ProcessGetRequest<ADPicDownloadRequest, ADPicDownloadResponse>(
                 new ADPicDownloadRequest("http://pic.example/ad/none.png"), o.OnResponse, o.OnError, o.OnFail, o.OnFinally));
 
-            foreach (var outcome in new[] { unreachable, missingPicture })
+            // a request whose body cannot be built fails before it is sent
+            var unsentBody = Outcome.Run(o => NetServiceProvider.ProcessPostRequest<AlbumRequest, AlbumResponse>(
+                new AlbumRequest("u1", "", "s1"), o.OnResponse, o.OnError, o.OnFail, o.OnFinally));
+
+            foreach (var outcome in new[] { unreachable, missingPicture, unsentBody })
             {
                 Assert.Equal(new[] { NetServiceFailureCode.HttpError }, outcome.Failures);
                 Assert.Empty(outcome.Responses);
@@ -61,6 +65,7 @@ namespace Tencent.Win8.QQMusicHD.Tests
 
                 Assert.Equal(new[] { NetServiceFailureCode.TimeOut }, outcome.Failures);
                 Assert.Empty(outcome.Responses);
+                Assert.Equal(new[] { 1, 1 }, new[] { outcome.Finally, outcome.ReportedBeforeFinally });
             }
             finally
             {

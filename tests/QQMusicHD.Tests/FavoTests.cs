@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Tencent.Win8.QQMusicHD.Core.NetService;
 using Tencent.Win8.QQMusicHD.Core.NetService.Requests;
@@ -26,6 +27,7 @@ namespace Tencent.Win8.QQMusicHD.Tests
             var login = Favo(RequestCmdId.ERequestCmdFavoLogin, "10001", "harbour");
 
             Assert.Equal(FavoResponseStatus.LoginSucess, login.Status);
+            Assert.Equal(Uri.UriSchemeHttps, login.Req.Context.WebResponse.ResponseUri.Scheme);
             Assert.Equal(new[] { 42, 3 }, new[] { login.Info().Seq, login.Info().DirCount });
             Assert.Equal(new[] { "10001", "Listener" }, new[] { login.Info().QQ, login.Info().NickName });
             Assert.False(string.IsNullOrEmpty(login.Info().A8crt));

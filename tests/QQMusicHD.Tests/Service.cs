@@ -13,7 +13,8 @@ using Xunit;
 namespace Tencent.Win8.QQMusicHD.Tests
 {
     /// <summary>
-    /// The stand-in service on a free port, reached through the proxy setting as a caller would.
+    /// The stand-in service on a free port, reached through the proxy setting as a caller would,
+    /// with its certificate the one trusted.
     /// </summary>
     public class ServiceFixture : IDisposable
     {
@@ -22,6 +23,7 @@ namespace Tencent.Win8.QQMusicHD.Tests
         public ServiceFixture()
         {
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + new Uri(this.app.Urls.First()).Port);
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => MusicService.Certificate.Equals(certificate);
         }
 
         public void Dispose()
@@ -44,6 +46,8 @@ namespace Tencent.Win8.QQMusicHD.Tests
         public readonly List<Exception> Errors = new List<Exception>();
         public readonly List<NetServiceFailureCode> Failures = new List<NetServiceFailureCode>();
         public int Finally;
+        // responses, errors and failures handed over before the final call
+        public int ReportedBeforeFinally;
 
         public static Outcome Run(Action<Outcome> start)
         {
@@ -95,7 +99,11 @@ namespace Tencent.Win8.QQMusicHD.Tests
 
         public void OnFinally()
         {
-            lock (this) this.Finally++;
+            lock (this)
+            {
+                this.Finally++;
+                this.ReportedBeforeFinally = this.Responses.Count + this.Errors.Count + this.Failures.Count;
+            }
         }
 
         private bool Done()

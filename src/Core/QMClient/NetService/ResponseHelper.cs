@@ -350,21 +350,29 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService.Responses
 
                 if (xmlSession != null)
                 {
-                    UserId = xmlSession.Element(QMXMLElements.KUid).Value;
+                    if (xmlSession.Element(QMXMLElements.KUid) != null)
+                        UserId = xmlSession.Element(QMXMLElements.KUid).Value;
 
-                    SessionNo = xmlSession.Element(QMXMLElements.KSid).Value;
+                    if (xmlSession.Element(QMXMLElements.KSid) != null)
+                        SessionNo = xmlSession.Element(QMXMLElements.KSid).Value;
 
-                    MachineType = xmlSession.Element(QMXMLElements.KMt).Value;
+                    if (xmlSession.Element(QMXMLElements.KMt) != null)
+                        MachineType = xmlSession.Element(QMXMLElements.KMt).Value;
 
-                    PicDownloadIp = xmlSession.Element(QMXMLElements.KPds).Value;
+                    if (xmlSession.Element(QMXMLElements.KPds) != null)
+                        PicDownloadIp = xmlSession.Element(QMXMLElements.KPds).Value;
 
-                    MusicDownloadIp = xmlSession.Element(QMXMLElements.KMds).Value;
+                    if (xmlSession.Element(QMXMLElements.KMds) != null)
+                        MusicDownloadIp = xmlSession.Element(QMXMLElements.KMds).Value;
 
-                    UpdateType = int.Parse(xmlSession.Element(QMXMLElements.KUtyp).Value);
+                    if (xmlSession.Element(QMXMLElements.KUtyp) != null)
+                        UpdateType = int.Parse(xmlSession.Element(QMXMLElements.KUtyp).Value);
 
-                    UpdateText = Base64Helper.DecodeFromBase64(xmlSession.Element(QMXMLElements.KUtxt).Value);
+                    if (xmlSession.Element(QMXMLElements.KUtxt) != null)
+                        UpdateText = Base64Helper.DecodeFromBase64(xmlSession.Element(QMXMLElements.KUtxt).Value);
                     
-                    UpdateUrl = xmlSession.Element(QMXMLElements.KUurl).Value;
+                    if (xmlSession.Element(QMXMLElements.KUurl) != null)
+                        UpdateUrl = xmlSession.Element(QMXMLElements.KUurl).Value;
                 }
             }
         }

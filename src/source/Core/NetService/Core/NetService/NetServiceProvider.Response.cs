@@ -52,9 +52,8 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService
                 response.Data = data;
                 response.HandleResponse(compressed ? (object)response.DeCompress() : data);
 
-                state.WasCompletedInvoked = true;
                 request.Context.WasCompletedOrFailureInvoked = true;
-                if (state.ProcessResponse != null)
+                if (state.TryInvoke(false) && state.ProcessResponse != null)
                 {
                     state.ProcessResponse(response);
                 }
@@ -62,20 +61,18 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService
             catch (WebException webException)
             {
                 LogUtility.Log(webException.Message);
-                // 超时由计时器中止请求并报告
-                if (webException.Status != WebExceptionStatus.RequestCanceled && state.OnFail != null)
+                // 超时由计时器报告并中止请求，取消不再报告
+                if (state.TryInvoke(true) && webException.Status != WebExceptionStatus.RequestCanceled && state.OnFail != null)
                 {
                     state.OnFail(NetServiceFailureCode.HttpError, webException.Message);
                 }
-                state.WasFailureInvoked = true;
                 request.Context.WasCompletedOrFailureInvoked = true;
             }
             catch (Exception ex)
             {
                 LogUtility.Log(ex.Message);
-                state.WasFailureInvoked = true;
                 request.Context.WasCompletedOrFailureInvoked = true;
-                if (state.OnError != null)
+                if (state.TryInvoke(true) && state.OnError != null)
                 {
                     state.OnError(ex);
                 }

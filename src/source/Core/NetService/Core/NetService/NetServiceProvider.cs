@@ -32,14 +32,14 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService
             //启动计时器
             TimerHelper.OnThreadPoolTimer(timeout, () =>
             {
-                if (httpWebRequest.HaveResponse == false && state.WasFailureOrCompleteInvoked == false)
+                if (httpWebRequest.HaveResponse == false && state.TryInvoke(true))
                 {
-                    httpWebRequest.Abort();
-                    state.WasFailureInvoked = true;
                     if (state.OnFail != null)
                     {
                         state.OnFail(NetServiceFailureCode.TimeOut,string.Empty);
                     }
+                    // 中止后挂起的回调只调用OnFinally
+                    httpWebRequest.Abort();
                 }
             });
         }
@@ -94,6 +94,23 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService
             public bool WasFailureInvoked { get; set; }
             public bool WasCompletedInvoked { get; set; }
 
+            /// <summary>
+            /// 计时器与回调在不同线程：先登记者报告结果，之后的不再报告
+            /// </summary>
+            public bool TryInvoke(bool failure)
+            {
+                lock (this)
+                {
+                    if (this.WasFailureOrCompleteInvoked)
+                    {
+                        return false;
+                    }
+                    this.WasFailureInvoked = failure;
+                    this.WasCompletedInvoked = !failure;
+                    return true;
+                }
+            }
+
             public ResponseState(WebRequest webRequest, T request, Action<object> processResponse, Action<Exception> onError, Action<NetServiceFailureCode, string> onFail, Action onFinally)
             {
                 this.WebRequest = webRequest;
@@ -131,34 +148,43 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService
             catch (WebException webException)
             {
                 LogUtility.Log(webException.Message);
-                if (state.OnFail!= null)
+                if (state.TryInvoke(true) && state.OnFail!= null)
                 {
                     state.OnFail(NetServiceFailureCode.HttpError, webException.Message);
                 }
-                state.WasFailureInvoked = true;
                 request.Context.WasCompletedOrFailureInvoked = true;
+                if (state.OnFinally != null)
+                {
+                    state.OnFinally();
+                }
                 request.Context.WebRequest.Abort();
             }
             catch (ArgumentException er)
             {
                 LogUtility.Log(er.Message);
-                if (state.OnFail!= null)
+                if (state.TryInvoke(true) && state.OnFail!= null)
                 {
                     state.OnFail(NetServiceFailureCode.HttpError, er.Message);
                 }
-                state.WasFailureInvoked = true;
                 request.Context.WasCompletedOrFailureInvoked = true;
+                if (state.OnFinally != null)
+                {
+                    state.OnFinally();
+                }
                 request.Context.WebRequest.Abort();
             }
             catch(Exception ex)
             {
                 LogUtility.Log(ex.Message);
-                if (state.OnFail!= null)
+                if (state.TryInvoke(true) && state.OnFail!= null)
                 {
                     state.OnFail(NetServiceFailureCode.HttpError, ex.Message);
                 }
-                state.WasFailureInvoked = true;
                 request.Context.WasCompletedOrFailureInvoked = true;
+                if (state.OnFinally != null)
+                {
+                    state.OnFinally();
+                }
                 request.Context.WebRequest.Abort();
  
             }

@@ -2,7 +2,7 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService
 {
     public class PublicConfig
     {
-        public static readonly string hostService = "http://service.example/playerSvr/xp";
+        public static readonly string hostService = "https://service.example/playerSvr/xp";
 
         //上报日志
         public static readonly string feedBackService = "http://web.example/webapp_music/zxcv/feed_client.jsp";
