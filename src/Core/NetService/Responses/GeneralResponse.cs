@@ -17,14 +17,14 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService.Responses
             if (stream != null)
             {
                 String result = stream as String;
-                GeneralResponseHelper mr = new GeneralResponseHelper();
-                mr.Decode(result);
+                GeneralResponseHelper helper = new GeneralResponseHelper();
+                helper.Decode(result);
 
-                this.list.Sin = mr.Sin;
-                this.list.Ein = mr.Ein;
-                this.list.Total = mr.Sum;
+                this.list.Sin = helper.Sin;
+                this.list.Ein = helper.Ein;
+                this.list.Total = helper.Sum;
 
-                List<ItemInfo> itemArray = mr.GetItemArray();
+                List<ItemInfo> itemArray = helper.GetItemArray();
                 if (itemArray.Count > 0)
                 {
                     Int32 index = 0;

@@ -24,15 +24,15 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService.Responses
             {
                 String result = stream as String;
                 LyricRequest req = this.Req as LyricRequest;
-                GeneralResponseHelper mr = new GeneralResponseHelper();
-                mr.Decode(result);
+                GeneralResponseHelper helper = new GeneralResponseHelper();
+                helper.Decode(result);
 
-                if (mr.GetItemArray().Count > 0)
+                if (helper.GetItemArray().Count > 0)
                 {
-                    List<ItemInfo> itemArray = mr.GetItemArray();
-                    if (mr.HasLyric && itemArray[0].Lyric != null)
+                    List<ItemInfo> itemArray = helper.GetItemArray();
+                    if (helper.HasLyric && itemArray[0].Lyric != null)
                     {   // 说明cacheid状态返回歌词
-                        this.HasLyric = mr.HasLyric;
+                        this.HasLyric = helper.HasLyric;
                         this.Lyric = itemArray[0].Lyric;
                     }
                     else if (req.SearchType == 0)

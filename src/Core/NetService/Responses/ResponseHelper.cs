@@ -185,14 +185,14 @@ namespace Tencent.Win8.QQMusicHD.Core.NetService.Responses
             if (stream != null)
             {
                 String qmResponse = stream as String;
-                var generralResponse = new GeneralResponseHelper();
+                var helper = new GeneralResponseHelper();
 
-                generralResponse.Decode(qmResponse);
-                List<ItemInfo> xItemArray = generralResponse.GetItemArray();
+                helper.Decode(qmResponse);
+                List<ItemInfo> xItemArray = helper.GetItemArray();
 
-                Sin = generralResponse.Sin;
-                Ein = generralResponse.Ein;
-                Total = generralResponse.Sum;
+                Sin = helper.Sin;
+                Ein = helper.Ein;
+                Total = helper.Sum;
 
                 if (xItemArray.Count > 0)
                 {
