@@ -18,7 +18,6 @@ namespace Tencent.Win8.QQMusicHD.Core.Protocol
 
         public static Byte[] DecodeFromBase64ToArray(String encodedData)
         {
-            UTF8Encoding encoding = new UTF8Encoding();
             Byte[] encodedDataAsBytes = System.Convert.FromBase64String(encodedData);
 
             return encodedDataAsBytes;
